@@ -1,0 +1,113 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Security.Cryptography;
+using System.Runtime.CompilerServices;
+
+namespace JxCommonClass
+{
+	public class DesClass
+	{
+		/// 获取MD5加密字符串
+		/// <param name="str">要加密的字符串</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string GetMd5Str(string str)
+		{
+			MD5 mD5 = MD5.Create();
+			byte[] bytes = Encoding.Unicode.GetBytes(str);
+			byte[] value = mD5.ComputeHash(bytes);
+			return BitConverter.ToString(value);
+		}
+
+		/// 编码
+		/// <param name="str">明文</param>
+		/// <param name="key">密匙</param>
+		/// <returns>暗文</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string Encode(string str, string key)
+		{
+			return new DesClass().EncryptString(str, key);
+		}
+
+		/// 解码
+		/// <param name="pToDecrypt">暗文</param>
+		/// <param name="sKey">密匙</param>
+		/// <returns>明文</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string Decrypt(string pToDecrypt, string sKey)
+		{
+			return new DesClass().DecryptString(pToDecrypt, sKey);
+		}
+
+		/// 解密
+		/// <param name="sInputString">要解密的字符串</param>
+		/// <param name="sKey">解密密匙,需要同加密方相同</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public string DecryptString(string sInputString, string sKey)
+		{
+			DESCryptoServiceProvider DESCryptoServiceProvider2 = new DESCryptoServiceProvider();
+			byte[] array = new byte[sInputString.Length / 2 - 1 + 1];
+			int num = 0;
+			checked
+			{
+				int num2 = sInputString.Length / 2 - 1;
+				int num3 = num;
+				while (true)
+				{
+					int num4 = num3;
+					int num5 = num2;
+					if (num4 > num5)
+					{
+						break;
+					}
+					int fromBase = Convert.ToInt32(sInputString.Substring(num * 2, 2), 16);
+					array[num] = (byte)fromBase;
+					num++;
+					num3++;
+				}
+				byte[] bytes = Encoding.UTF8.GetBytes(sKey);
+				DESCryptoServiceProvider2.IV = bytes;
+				DESCryptoServiceProvider2.Key = bytes;
+				MemoryStream memoryStream = new MemoryStream();
+				CryptoStream innerStream = new CryptoStream(memoryStream, DESCryptoServiceProvider2.CreateDecryptor(), CryptoStreamMode.Write);
+				innerStream.Write(array, 0, array.Length);
+				innerStream.FlushFinalBlock();
+				return Encoding.UTF8.GetString(memoryStream.ToArray());
+			}
+		}
+
+		/// 加密
+		/// <param name="sInputString">要加密的字符串</param>
+		/// <param name="sKey">加密密匙,需要同解密方相同</param>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public string EncryptString(string sInputString, string sKey)
+		{
+			DESCryptoServiceProvider DESCryptoServiceProvider2 = new DESCryptoServiceProvider();
+			byte[] bytes = Encoding.UTF8.GetBytes(sInputString);
+			byte[] bytes2 = Encoding.UTF8.GetBytes(sKey);
+			DESCryptoServiceProvider2.IV = bytes2;
+			DESCryptoServiceProvider2.Key = bytes2;
+			MemoryStream memoryStream = new MemoryStream();
+			CryptoStream cryptoStream = new CryptoStream(memoryStream, DESCryptoServiceProvider2.CreateEncryptor(), CryptoStreamMode.Write);
+			cryptoStream.Write(bytes, 0, bytes.Length);
+			cryptoStream.FlushFinalBlock();
+			string result = "";
+			byte[] array = memoryStream.ToArray();
+			foreach (byte b in array)
+			{
+				result += b.ToString("X2");
+			}
+			return result;
+		}
+
+		/// 生成Key
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public string GenerateKey()
+		{
+			DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
+			dESCryptoServiceProvider.GenerateKey();
+			return ASCIIEncoding.ASCII.GetString(dESCryptoServiceProvider.Key);
+		}
+	}
+}

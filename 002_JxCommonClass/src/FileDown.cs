@@ -1,0 +1,185 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+
+namespace JxCommonClass
+{
+	public class FileDown
+	{
+		/// /router/Router_PET/temp/123.mp4 输出形式:mp4
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string FileNameExtension(string FileName)
+		{
+			string result = null;
+			try
+			{
+				int num = FileName.LastIndexOf(".");
+				result = FileName.Substring(num + 1).ToString().ToLower();
+			}
+			catch (Exception)
+			{
+			}
+			return result;
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static string MapPathFile(string FileName)
+		{
+			string root = null;
+			try
+			{
+				if (HttpContext.Current.Request.ApplicationPath.Length > 1)
+				{
+					root = HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath.Substring(0, HttpContext.Current.Request.ApplicationPath.LastIndexOf("/")));
+				}
+			}
+			catch (Exception)
+			{
+				root = null;
+			}
+			if (root == null)
+			{
+				root = HttpContext.Current.Server.MapPath("/");
+			}
+			string result = root + FileName;
+			FileDown.EnsureWithinRoot(root, result);
+			return result;
+		}
+
+		private static void EnsureWithinRoot(string root, string path)
+		{
+			string fullRoot = Path.GetFullPath(root).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
+			string fullPath = Path.GetFullPath(path);
+			if (!fullPath.StartsWith(fullRoot, StringComparison.OrdinalIgnoreCase))
+			{
+				throw new ArgumentException("文件路径不在站点目录内", "FileName");
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void DownLoadold(string FileName)
+		{
+			string text = FileDown.MapPathFile(FileName);
+			HttpContext.Current.Response.Clear();
+			HttpContext.Current.Response.ContentType = "application/octet-stream ";
+			HttpContext.Current.Response.ContentEncoding = Encoding.GetEncoding("GB2312");
+			switch (FileDown.FileNameExtension(FileName))
+			{
+				case "mp3":
+					HttpContext.Current.Response.ContentType = "audio/MPEG3";
+					break;
+				case "midi":
+					HttpContext.Current.Response.ContentType = "audio/MIDI";
+					break;
+				case "real":
+					HttpContext.Current.Response.ContentType = "audio/REALAUDIO";
+					break;
+				case "asx":
+					HttpContext.Current.Response.ContentType = "video/X-MS-VIDEO";
+					break;
+				default:
+					HttpContext.Current.Response.ContentType = "application/octet-stream";
+					break;
+			}
+			HttpContext.Current.Response.WriteFile(text);
+			HttpContext.Current.Response.End();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static void DownLoad(string FileName)
+		{
+			FileDown.ResponseFile(HttpContext.Current.Request, HttpContext.Current.Response, HttpContext.Current.Server.UrlEncode(FileName), FileDown.MapPathFile(FileName), 102400L);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static bool ResponseFile(HttpRequest _Request, HttpResponse _Response, string _fileName, string _fullPath, long _speed)
+		{
+			Stream stream = null;
+			bool result;
+			try
+			{
+				checked
+				{
+					stream = File.OpenRead(_fullPath);
+					long num = stream.Length;
+					_Response.ContentType = "application/x-zip-compressed";
+					_Response.ContentEncoding = Encoding.GetEncoding("GB2312");
+					if (_Request.Headers["Range"] != null)
+					{
+						_Response.StatusCode = 206;
+						long num2 = long.Parse(Regex.Replace(_Request.Headers["Range"], "bytes=([0-9]*).*", "$1"));
+						stream.Seek(num2, SeekOrigin.Begin);
+						_Response.AddHeader("Content-Length", (num - num2).ToString());
+						_Response.AddHeader("Content-Range", string.Concat(new string[]
+						{
+							"bytes ",
+							num2.ToString(),
+							"-",
+							(num - 1L).ToString(),
+							"/",
+							num.ToString()
+						}));
+					}
+					else
+					{
+						_Response.AddHeader("Content-Disposition", "attachment; filename=" + _fileName);
+						_Response.AddHeader("Content-Length", num.ToString());
+					}
+					int num3 = 400;
+					int num4 = (int)Math.Ceiling((double)stream.Length / (double)num3);
+					byte[] buffer = new byte[num3];
+					if (_speed == 0L)
+					{
+						while (_Response.IsClientConnected && num4 > 0)
+						{
+							int num5 = stream.Read(buffer, 0, num3);
+							_Response.OutputStream.Write(buffer, 0, num5);
+							_Response.Flush();
+							num4--;
+						}
+					}
+					else
+					{
+						int num6 = 4;
+						num3 = unchecked((int)_speed) / num6;
+						buffer = new byte[num3];
+						while (_Response.IsClientConnected && num4 > 0)
+						{
+							int num7 = 0;
+							while (num7 < num6 && _Response.IsClientConnected)
+							{
+								int num5 = stream.Read(buffer, 0, num3);
+								if (num5 <= 0)
+								{
+									num4 = 0;
+									break;
+								}
+								_Response.OutputStream.Write(buffer, 0, num5);
+								_Response.Flush();
+								num7++;
+							}
+							num4--;
+						}
+					}
+					result = true;
+					return result;
+				}
+			}
+			catch (Exception)
+			{
+				result = false;
+				return result;
+			}
+			finally
+			{
+				if (stream != null)
+				{
+					stream.Close();
+				}
+			}
+		}
+	}
+}

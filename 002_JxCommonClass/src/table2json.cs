@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.Web.Script.Serialization; //必须引用
+using System.Data;
+
+namespace JxCommonClass
+{
+    public static class table2json
+    {
+        /// <summary>
+        /// Json格式字符串
+        /// </summary>
+        /// <returns></returns>
+        public static string ToJson(this DataTable dt)
+        {
+            //返回DataRows[]
+            List<Dictionary<string, object>> rows = new List<Dictionary<string, object>>();
+            //添加DataRows[]中的每一个值
+            foreach (DataRow dr in dt.Rows)
+            {
+                //类型 string:object
+                Dictionary<string, object> row = new Dictionary<string, object>();
+                // DataTable column names are unique, so Add never meets a duplicate key here.
+                foreach (DataColumn col in dt.Columns)
+                {
+                    //添加key:value
+                    row.Add(col.ColumnName, dr[col]);
+                }
+                //添加Dictionary<string, object>
+                rows.Add(row);
+            }
+
+            // The result is a JSON array with one object per row, whose keys are the column names.
+            return new JavaScriptSerializer().Serialize(rows);
+        }
+
+
+        /// <summary>
+        /// Json to table
+        /// </summary>
+        /// <param name="json"></param>
+        /// <returns></returns>
+        public static DataTable ToDataTable(this string json)
+        {
+            JavaScriptSerializer javaScriptSerializer = new JavaScriptSerializer();
+            // Malformed JSON throws here, outside the try, and reaches the caller.
+            object objTable = javaScriptSerializer.DeserializeObject(json);
+            DataTable dt = new DataTable();
+            int rowscount = 0;
+            int colscount = 0;
+            // Any exception below is swallowed, and the table keeps whatever columns and rows were
+            // added before it. A top-level value that is not a JSON object makes rows null, so the
+            // caller gets an empty table.
+            try
+            {
+                Dictionary<string, object> rows = objTable as Dictionary<string, object>;
+                rowscount = rows.Count;
+                // Each top-level key becomes one string column, in key order.
+                foreach (string colname in rows.Keys)
+                {
+                    dt.Columns.Add(colname);
+                    colscount++;
+                }
+                Dictionary<string, object>.ValueCollection valueColl = rows.Values;
+
+                List<object> row = new List<object>();
+
+                //得到json表的行
+                foreach (object obj in valueColl)
+                {
+                    row.Add(obj);
+                }
+
+
+                int c = 0;
+                while (c < rowscount)
+                {
+                    // The value is read as a row count through ToStr. Only an int or a digit-only
+                    // string parses, and anything else throws and ends the load.
+                    if (Convert.ToInt32(row[c].ToStr("count")) > 0)
+                    {
+                        for (int rowc = 0; rowc < Convert.ToInt32(row[c].ToStr("count")); rowc++)
+                        {
+                            DataRow r = dt.NewRow();
+                            for (int colc = 0; colc < colscount; colc++)
+                            {
+                                Dictionary<string, object> rowdr = (Dictionary<string, object>)row[colc];
+                                Dictionary<string, object>.ValueCollection valueColldr = rowdr.Values;
+                                foreach (object rowcolval in valueColldr)
+                                {
+                                    r[colc] = ((object[])(((object)(rowcolval))))[rowc];
+                                }
+                            }
+                            dt.Rows.Add(r);
+                        }
+                    }
+                    c++;
+                }
+            }
+            catch(Exception) { }
+            return dt;
+        }
+        /// <summary>
+        /// 不管类型，统一转化为string类型,无值返回空值
+        /// </summary>
+        /// <param name="s"></param>
+        /// <returns></returns>
+        public static string ToStr(this object s, string format = "")
+        {
+            // Returns "" for null and for every type not listed, for example long, double or bool.
+            string ret = "";
+            if (s is string)
+            {
+                ret = s.ToString();
+            }
+            if (s is char)
+            {
+                ret = s.ToString();
+            }
+            if (s is int)
+            {
+                ret = s.ToString();
+            }
+            if (s is decimal)
+            {
+                // For a decimal, format only supplies a digit count: its trimmed length is the
+                // number of decimal places. With format "ab", 1.5m becomes "1.50", and "count"
+                // gives five places.
+                if (format.ToLower().Trim() == "") ret = s.ToString();
+                else
+                ret = ((decimal)s).ToString("0." + (new string('0', format.ToLower().Trim().Length == 0 ? 1 : format.ToLower().Trim().Length)));
+            }
+            if (s is DateTime)
+            {
+                ret = s.ToString();
+            }
+            return ret;
+        }
+    }
+
+
+}
