@@ -93,16 +93,33 @@ namespace TimeControlClass
             return nodes;
         }
         /// <summary>
-        /// Returns true when xPath matches at least one node. The document is not changed.
+        /// Adds an element nodeName under each node that xPath matches and saves the file. Returns
+        /// false, and changes nothing, when xPath matches no node.
         /// </summary>
         public bool addNode(string xPath, string nodeName)
         {
             XmlNodeList myNodeList = DocumentElement.SelectNodes(xPath);
             foreach (XmlNode oNode in myNodeList)
             {
-                return true;
+                oNode.AppendChild(CreateElement(nodeName));
             }
-            return false;
+            if (myNodeList.Count == 0)
+                return false;
+            Save(XmlFileName);
+            return true;
+        }
+        /// <summary>
+        /// Finds or adds the child keyName under nodeName ("root" is the document element, any
+        /// other name a path below it), sets its text to keyValue unless that is null, and saves
+        /// the file.
+        /// </summary>
+        public void writeKeyValue(string nodeName, string keyName, string keyValue)
+        {
+            string xPath = nodeName == "root" ? "." : nodeName;
+            if (FindNode(xPath + "/" + keyName) == null)
+                addNode(xPath, keyName);
+            if (keyValue != null)
+                SetNodeValue(xPath + "/" + keyName + "/text()", keyValue);
         }
     }
 

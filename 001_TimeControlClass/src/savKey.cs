@@ -39,31 +39,28 @@ namespace TimeControlClass
                 index = index + 1;
                 ary = ary.Substring(ary.IndexOf(",") + 1);
             }
-            // Only the first two segments are ever written. Pass 0 writes value under root, named
-            // after segment one. Pass 1 writes under segment one, named after segment two, then
-            // stops. With "a,b,c", "c" is never used.
+            // Each segment is found or added under the one before it, as loadLanguageClass reads
+            // /root/a/b/c, and value is written into the element key under the last one. Empty
+            // segments are skipped, as they are there.
+            string nodePath = "root";
             for (int i = 0; i <= index; i++)
             {
-
-                if (i == 0)
+                string node = keyList.Split(',')[i];
+                if (node.Length > 0)
                 {
-                    saveKeyvalue("root", keyList.Split(',')[0], value, false);
-
-                }
-                else if (i == 1)
-                {
-                    saveKeyvalue(keyList.Split(',')[i - 1], keyList.Split(',')[i], value, false);
-                    break;
+                    saveKeyvalue(nodePath, node, null, false);
+                    nodePath = nodePath == "root" ? node : nodePath + "/" + node;
                 }
             }
+            saveKeyvalue(nodePath, key, value, false);
         }
 
         /// <summary>
         /// 修改节点信息
         /// </summary>
-        /// <param name="nodeName"></param>
+        /// <param name="nodeName">"root", or a path of elements below it</param>
         /// <param name="keyName"></param>
-        /// <param name="keyValue"></param>
+        /// <param name="keyValue">null only finds or adds keyName</param>
         public void saveKeyvalue(string nodeName, string keyName, string keyValue, bool SFMW)
         {
             nodeName = nodeName.ToLower();
@@ -73,7 +70,7 @@ namespace TimeControlClass
                 {
                     // Any exception from opening or writing the file is swallowed, so the caller
                     // gets no sign that a write failed.
-                    JxDateBase.ClassXml.JxXmlDocument jxxml = new JxDateBase.ClassXml.JxXmlDocument(localXmlFilePath);
+                    XmlFiles jxxml = new XmlFiles(localXmlFilePath);
                     if (nodeName.ToLower().Equals("root") != true)
                     {
                         jxxml.writeKeyValue(nodeName, keyName, keyValue);

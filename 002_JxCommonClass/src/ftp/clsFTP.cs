@@ -737,7 +737,7 @@ namespace JxCommonClass.ftp
             }
             foreach (FileStruct file in listAll)
             {
-                if (!file.blnIsDirectory)
+                if (!file.IsDirectory)
                 {
                     f.Add(file);
                 }
@@ -757,7 +757,7 @@ namespace JxCommonClass.ftp
             while (i < listAll.Length)
             {
                 FileStruct file = listAll[i];
-                if (file.blnIsDirectory)
+                if (file.IsDirectory)
                 {
                     drectorys.Add(file);
                 }
@@ -809,14 +809,14 @@ namespace JxCommonClass.ftp
         {
             FileStruct f = new FileStruct();
             // A leading 'd' in the permission column marks a directory.
-            f.blnIsDirectory = record.Length > 0 && record[0] == 'd';
+            f.IsDirectory = record.Length > 0 && record[0] == 'd';
             return f;
         }
 
         private FileStruct ParseUnixRecord(string record)
         {
             FileStruct f = new FileStruct();
-            f.blnIsDirectory = record.Length > 0 && record[0] == 'd';
+            f.IsDirectory = record.Length > 0 && record[0] == 'd';
             return f;
         }
 
@@ -854,14 +854,14 @@ namespace JxCommonClass.ftp
             FileStruct f = new FileStruct();
             // In a Windows-style listing, the <DIR> column marks a directory. The check ignores
             // case.
-            f.blnIsDirectory = record.ToUpper().Contains("<DIR>");
+            f.IsDirectory = record.ToUpper().Contains("<DIR>");
             return f;
         }
 
         private FileStruct ParseDefaultRecord(string record)
         {
             FileStruct f = new FileStruct();
-            f.blnIsDirectory = false;
+            f.IsDirectory = false;
             return f;
         }
 
