@@ -6,8 +6,7 @@ using System.IO.Ports ;
 namespace TimeControlClass
 {
     /// <summary>
-    /// istrue returns true for any input, and getreg and getuserID return an empty string whatever
-    /// they receive.
+    /// The registration helpers, answered by class_u1.
     /// </summary>
     public class Class1old
     {
@@ -15,18 +14,18 @@ namespace TimeControlClass
         public int keycount;
         public bool istrue(string str0, string str1)
         {
-            return true ;
+            return new class_u1().istrue(str0, str1);
         }
         public int start;
        public string ThirdText, FourthText;
         private string storedValue;
         public string getreg(string str0)
         {
-            return "";
+            return new class_u1().getreg(str0);
         }
         public string getuserID()
         {
-            return "";
+            return new class_u1().getuserID();
         }
     }
 }

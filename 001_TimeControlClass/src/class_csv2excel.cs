@@ -1,7 +1,7 @@
 namespace TimeControlClass
 {
 	/// <summary>
-	/// Placeholder: istrue always returns true; getreg and getuserID always return null.
+	/// The registration helpers, answered by class_u1.
 	/// </summary>
 	public class Class_csv2excel
 	{
@@ -15,17 +15,17 @@ namespace TimeControlClass
 
 	    public bool istrue(string str0, string str1)
 	    {
-	        return true;
+	        return new class_u1().istrue(str0, str1);
 	    }
 
 	    public string getreg(string str0)
 	    {
-	        return null;
+	        return new class_u1().getreg(str0);
 	    }
 
 	    public string getuserID()
 	    {
-	        return null;
+	        return new class_u1().getuserID();
 	    }
 	}
 }

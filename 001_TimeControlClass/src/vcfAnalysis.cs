@@ -6,8 +6,8 @@ namespace TimeControlClass
 {
     /// <summary>
     /// Turns the raw lines in list into Vcard records with parse(), then into a table with
-    /// getTable(). parse() relies on list, separator and keywords being set beforehand; separator
-    /// and keywords are static, so all instances share them.
+    /// getTable(). parse() relies on list being set beforehand; separator and keywords are static,
+    /// set once by the static constructor, so all instances share them.
     /// </summary>
     public class vcfAnalysis
    {
@@ -32,12 +32,11 @@ namespace TimeControlClass
              
                 if (tels != null)
                 {
+                    int i = 0;
                     foreach (string s in tels)
                     {
-                        // Every number gets the same label, which comes from the total count
-                        // rather than the number's position. With two numbers, both are written as
-                        // "cell".
-                        string str = GetTelLabel() + ":" + s + "\r\n";
+                        // Each number is labelled by its position, as the table files it.
+                        string str = GetTelLabel(i++) + ":" + s + "\r\n";
                         result += str;
                     }
                 }
@@ -53,18 +52,14 @@ namespace TimeControlClass
                 return result;
             }
             /// <summary>
-            /// The label depends only on how many numbers there are: 1 gives tel, 2 cell, 3 work,
-            /// and none or more than three tel.
+            /// The label follows the number's position: the first is tel, the second cell, the
+            /// third work, and a fourth or later tel.
             /// </summary>
-            private string GetTelLabel()
+            private string GetTelLabel(int index)
             {
-                if (tels == null)
-                    return "tel";
-                else if (tels.Count == 1)
-                    return "tel";
-                else if (tels.Count == 2)
+                if (index == 1)
                     return "cell";
-                else if (tels.Count == 3)
+                else if (index == 2)
                     return "work";
                 else
                     return "tel";
@@ -79,6 +74,16 @@ namespace TimeControlClass
         static string separator;
         static  string[] keywords;
         #endregion
+        /// <summary>
+        /// Lines are joined and split with "\r\n", so separator adds nothing; a card starts at
+        /// "BEGIN:VCARD"; keywords 0, 1, 4, 5, 9 and 10 name the table's columns. No line of the
+        /// list holds "\r\n", so keywords[8] drops none.
+        /// </summary>
+        static vcfAnalysis()
+        {
+            separator = "";
+            keywords = new string[] { "work", "Email", "\r\n", "\r\n", "fname", "tel", "\r\n", "VCARD", "\r\n", "cell", "name" };
+        }
         public List<string> list;
         public bool isTri;
         public List< Vcard> vcards;
@@ -156,9 +161,8 @@ namespace TimeControlClass
         }
 
         /// <summary>
-        /// Each property line is split into a key before separator+keywords[9] and a value after
-        /// it. A repeated key overwrites the earlier value, except TEL, which accumulates. name is
-        /// never set here.
+        /// Each property line is split into a key before the first ':' and a value after it. A
+        /// repeated key overwrites the earlier value, except TEL, which accumulates.
         /// </summary>
         public Vcard parseVcard(string s)
         {
@@ -169,7 +173,7 @@ namespace TimeControlClass
             {
                 try
                 {
-                    string[] property = str.Split(new string[] { separator + keywords[9] }, StringSplitOptions.None);
+                    string[] property = str.Split(new string[] { separator + ":" }, StringSplitOptions.None);
                     // A line without the separator has no property[1]. The exception is caught
                     // below, so the line is skipped.
                     Console.WriteLine(property[1]);
@@ -177,6 +181,8 @@ namespace TimeControlClass
                     {
                         case "VERSION":
                             vc.version = property[1]; break;
+                        case "N":
+                            vc.name = property[1]; break;
                         case "FN":
                             vc.fname = property[1]; break;
                         case "TEL":
@@ -194,9 +200,9 @@ namespace TimeControlClass
                             vc.adr_work = property[1]; break;
                         default:
                             {
-                                // Any other key containing keywords[5] sets the e-mail, so the
-                                // last such line wins.
-                                if (property[0].IndexOf( keywords[5] )> -1)
+                                // Any other key containing EMAIL sets the e-mail, so the last
+                                // such line wins.
+                                if (property[0].IndexOf( "EMAIL" )> -1)
                                     vc.email = property[1];
                             }
                             break;
@@ -208,9 +214,28 @@ namespace TimeControlClass
             }
             return vc;
         }
+        /// <summary>
+        /// Decodes the quoted-printable "=XX" escapes as UTF-8 bytes, so "=E5=BC=A0" gives "张";
+        /// other characters are kept.
+        /// </summary>
         public static string utf8_to_string(string str)
         {
-            return null;
+            List<byte> bytes = new List<byte>();
+            string result = "";
+            for (int i = 0; i < str.Length; i++)
+            {
+                if (str[i] == '=' && i + 2 < str.Length && Uri.IsHexDigit(str[i + 1]) && Uri.IsHexDigit(str[i + 2]))
+                {
+                    bytes.Add(Convert.ToByte(str.Substring(i + 1, 2), 16));
+                    i += 2;
+                }
+                else
+                {
+                    result += System.Text.Encoding.UTF8.GetString(bytes.ToArray()) + str[i];
+                    bytes.Clear();
+                }
+            }
+            return result + System.Text.Encoding.UTF8.GetString(bytes.ToArray());
         }
     }
 }

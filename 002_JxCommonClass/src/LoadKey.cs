@@ -1,4 +1,6 @@
+using System.IO;
 using System.Security.Cryptography;
+using System.Xml;
 namespace JxCommonClass
 {
     /// <summary>
@@ -30,15 +32,21 @@ namespace JxCommonClass
         //加载秘钥
         public string FLoadKey(string key, bool SFMW)
         {
-                // Only when SFMW is true is the given key kept; otherwise keys is cleared and an
-                // empty string is returned.
-                if (SFMW)
+                // Reads back what SavKey.savekey stored for key in xmlname: the last such element,
+                // since savekey appends one on every save, or "" when the file or the key is
+                // missing. SavKey keys its DES with the value itself, so with SFMW the stored
+                // Base64 cannot be decrypted and is returned as stored.
+                _keys = "";
+                if (File.Exists(_xmlname))
                 {
-                    _keys = key;
-                }
-                else
-                {
-                    _keys = "";
+                    XmlDocument XmlDoc = new XmlDocument();
+                    XmlDoc.XmlResolver = null;
+                    XmlDoc.Load(_xmlname);
+                    XmlNodeList nodes = XmlDoc.DocumentElement.SelectNodes(key);
+                    if (nodes.Count > 0)
+                    {
+                        _keys = nodes[nodes.Count - 1].InnerText;
+                    }
                 }
 
                 return _keys;

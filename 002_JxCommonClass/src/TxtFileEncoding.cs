@@ -70,7 +70,7 @@ namespace JxCommonClass
                 }
                 // This if/else chain runs after the checks above and overrides them, so it decides
                 // the result. A stream of 2 or more bytes with no recognised mark gets
-                // Encoding.Default, not defaultEncoding.
+                // defaultEncoding.
                 if (byte1 == 0xef && byte2 == 0xbb && byte3 == 0xbf)//UTF8  
                 {
                     targetEncoding = System.Text.Encoding.UTF8;
@@ -108,7 +108,7 @@ namespace JxCommonClass
                     else
                     {
                         //Default-936  
-                        targetEncoding = System.Text.Encoding.Default;
+                        targetEncoding = defaultEncoding;
                     }
                 }
                 stream.Seek(origPos, SeekOrigin.Begin);

@@ -46,55 +46,30 @@ namespace JxCommonClass
             // Malformed JSON throws here, outside the try, and reaches the caller.
             object objTable = javaScriptSerializer.DeserializeObject(json);
             DataTable dt = new DataTable();
-            int rowscount = 0;
-            int colscount = 0;
             // Any exception below is swallowed, and the table keeps whatever columns and rows were
-            // added before it. A top-level value that is not a JSON object makes rows null, so the
-            // caller gets an empty table.
+            // added before it. ToJson writes an array with one object per row; any other top-level
+            // value makes rows null, so the caller gets an empty table.
             try
             {
-                Dictionary<string, object> rows = objTable as Dictionary<string, object>;
-                rowscount = rows.Count;
-                // Each top-level key becomes one string column, in key order.
-                foreach (string colname in rows.Keys)
-                {
-                    dt.Columns.Add(colname);
-                    colscount++;
-                }
-                Dictionary<string, object>.ValueCollection valueColl = rows.Values;
-
-                List<object> row = new List<object>();
-
+                object[] rows = objTable as object[];
                 //得到json表的行
-                foreach (object obj in valueColl)
+                foreach (object obj in rows)
                 {
-                    row.Add(obj);
-                }
-
-
-                int c = 0;
-                while (c < rowscount)
-                {
-                    // The value is read as a row count through ToStr. Only an int or a digit-only
-                    // string parses, and anything else throws and ends the load.
-                    if (Convert.ToInt32(row[c].ToStr("count")) > 0)
+                    Dictionary<string, object> row = (Dictionary<string, object>)obj;
+                    // The first object's keys become the string columns, in key order.
+                    if (dt.Columns.Count == 0)
                     {
-                        for (int rowc = 0; rowc < Convert.ToInt32(row[c].ToStr("count")); rowc++)
+                        foreach (string colname in row.Keys)
                         {
-                            DataRow r = dt.NewRow();
-                            for (int colc = 0; colc < colscount; colc++)
-                            {
-                                Dictionary<string, object> rowdr = (Dictionary<string, object>)row[colc];
-                                Dictionary<string, object>.ValueCollection valueColldr = rowdr.Values;
-                                foreach (object rowcolval in valueColldr)
-                                {
-                                    r[colc] = ((object[])(((object)(rowcolval))))[rowc];
-                                }
-                            }
-                            dt.Rows.Add(r);
+                            dt.Columns.Add(colname);
                         }
                     }
-                    c++;
+                    DataRow r = dt.NewRow();
+                    foreach (KeyValuePair<string, object> rowcolval in row)
+                    {
+                        r[rowcolval.Key] = Convert.ToString(rowcolval.Value);
+                    }
+                    dt.Rows.Add(r);
                 }
             }
             catch(Exception) { }

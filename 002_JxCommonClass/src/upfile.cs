@@ -54,7 +54,7 @@ namespace JxCommonClass
                 }
             }
 
-            string strFullDir = System.IO.Path.GetFullPath(strFilePath).TrimEnd('\\', '/') + "\\";
+            string strFullDir = System.IO.Path.GetFullPath(strFilePath).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
             string strFullFile = System.IO.Path.GetFullPath(strFilePath + "\\" + strFileName);
             if (!strFullFile.StartsWith(strFullDir, StringComparison.OrdinalIgnoreCase))
             {

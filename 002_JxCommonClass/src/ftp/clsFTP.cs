@@ -767,7 +767,7 @@ namespace JxCommonClass.ftp
         }
 
         /// <summary>
-        /// Each record fills only the directory flag of FileStruct.
+        /// Each record fills what its listing style carries, and Origin with the line itself.
         /// </summary>
         private FileStruct[] ParseFileList(string datastring)
         {
@@ -805,18 +805,34 @@ namespace JxCommonClass.ftp
             return fileList.ToArray();
         }
 
+        /// <summary>
+        /// A BSD line has the Unix columns, with a year in place of the time for older files.
+        /// </summary>
         private FileStruct ParseBsdRecord(string record)
         {
-            FileStruct f = new FileStruct();
-            // A leading 'd' in the permission column marks a directory.
-            f.IsDirectory = record.Length > 0 && record[0] == 'd';
-            return f;
+            return this.ParseUnixRecord(record);
         }
 
+        /// <summary>
+        /// "drwxr-xr-x 2 owner group 4096 Jan 01 12:00 name": flags, link count, owner, group,
+        /// size, month, day, time or year, then the name, which may hold spaces.
+        /// </summary>
         private FileStruct ParseUnixRecord(string record)
         {
             FileStruct f = new FileStruct();
-            f.IsDirectory = record.Length > 0 && record[0] == 'd';
+            f.Origin = record;
+            string processstr = record;
+            f.Flags = this.RemovePart(ref processstr, ' ', 0);
+            // A leading 'd' in the permission column marks a directory.
+            f.IsDirectory = f.Flags.Length > 0 && f.Flags[0] == 'd';
+            f.Owner = this.RemovePart(ref processstr, ' ', 1);
+            f.Group = this.RemovePart(ref processstr, ' ', 0);
+            f.Size = Convert.ToInt32(this.RemovePart(ref processstr, ' ', 0));
+            string month = this.RemovePart(ref processstr, ' ', 0);
+            string day = this.RemovePart(ref processstr, ' ', 0);
+            string dateStr = month + " " + day + " " + this.RemovePart(ref processstr, ' ', 0);
+            DateTime.TryParseExact(dateStr, new string[] { "MMM d HH:mm", "MMM d yyyy" }, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out f.CreateTime);
+            f.Name = processstr;
             return f;
         }
 
@@ -849,12 +865,25 @@ namespace JxCommonClass.ftp
             return FileListStyle.Unknown;
         }
 
+        /// <summary>
+        /// "01-02-03 10:15AM &lt;DIR&gt; name" or "01-02-03 10:15AM 1234 name".
+        /// </summary>
         private FileStruct ParseWindowsRecord(string record)
         {
             FileStruct f = new FileStruct();
+            f.Origin = record;
+            string processstr = record;
+            string dateStr = this.RemovePart(ref processstr, ' ', 0) + " " + this.RemovePart(ref processstr, ' ', 0);
+            DateTime.TryParseExact(dateStr, "MM-dd-yy hh:mmtt", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out f.CreateTime);
+            string sizeOrDir = this.RemovePart(ref processstr, ' ', 0);
             // In a Windows-style listing, the <DIR> column marks a directory. The check ignores
             // case.
-            f.IsDirectory = record.ToUpper().Contains("<DIR>");
+            f.IsDirectory = sizeOrDir.ToUpper() == "<DIR>";
+            if (!f.IsDirectory)
+            {
+                f.Size = Convert.ToInt32(sizeOrDir);
+            }
+            f.Name = processstr;
             return f;
         }
 
@@ -862,18 +891,26 @@ namespace JxCommonClass.ftp
         {
             FileStruct f = new FileStruct();
             f.IsDirectory = false;
+            f.Origin = record;
             return f;
         }
 
         /// <summary>
-        /// Splits on the separator, takes the piece at index count, and removes every occurrence of
-        /// that piece. For example, "a b a" with ' ' and 0 gives " b ". A count past the last piece
-        /// throws.
+        /// Peels the first count + 1 pieces off the front of str, skipping runs of the separator,
+        /// and returns the last of them; str keeps the rest after it. For example, "a  b c" with
+        /// ' ' and 1 gives "b" and leaves "c". A count past the last piece gives "".
         /// </summary>
         private string RemovePart(ref string str, char separator, int count)
         {
-            string part = str.Split(new char[] { separator })[count];
-            return str.Replace(part, string.Empty);
+            string part = "";
+            for (int i = 0; i <= count; i++)
+            {
+                str = str.TrimStart(separator);
+                int end = str.IndexOf(separator);
+                part = end < 0 ? str : str.Substring(0, end);
+                str = end < 0 ? "" : str.Substring(end).TrimStart(separator);
+            }
+            return part;
         }
 
         public bool DirectoryExist(string RemoteDirectoryName)
@@ -881,9 +918,8 @@ namespace JxCommonClass.ftp
             try
             {
                 Uri uri = new Uri(RemoteDirectoryName, UriKind.RelativeOrAbsolute);
-                // A directory counts as present when the server answers MDTM for that path without
-                // error.
-                this.ftpWebResponse = this.GetResponse(uri, "MDTM");
+                // A directory counts as present when the server lists that path without error.
+                this.ftpWebResponse = this.GetResponse(uri, "LIST");
                 this.ftpWebResponse.Close();
             }
             catch (Exception exception)
@@ -1050,7 +1086,9 @@ namespace JxCommonClass.ftp
             // Only one level is remembered. For example, starting at "a", entering "b" then "c"
             // gives "a/b/c". One ComeoutDirectory returns to "a/b", and a second call returns
             // false.
-            this.CurrentWorkPath = this.SaveDirectoryPath;
+            // From the top, where DirectoryPath is not set, "" is remembered, so coming out returns
+            // to the top.
+            this.CurrentWorkPath = this.SaveDirectoryPath ?? "";
             // With a null DirectoryPath this yields "/name". ResolveUri trims the slashes.
             this.SaveDirectoryPath = this.SaveDirectoryPath + @"/" + DirectoryName;
             return true;
