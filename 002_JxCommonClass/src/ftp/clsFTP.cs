@@ -917,7 +917,9 @@ namespace JxCommonClass.ftp
         {
             try
             {
-                Uri uri = new Uri(RemoteDirectoryName, UriKind.RelativeOrAbsolute);
+                // The trailing '/' makes the request enter the folder itself, which fails for a
+                // missing one, rather than list a name inside its parent.
+                Uri uri = new Uri(RemoteDirectoryName.TrimEnd('/') + "/", UriKind.RelativeOrAbsolute);
                 // A directory counts as present when the server lists that path without error.
                 this.ftpWebResponse = this.GetResponse(uri, "LIST");
                 this.ftpWebResponse.Close();
