@@ -88,6 +88,8 @@ public class CommonJobsTests
         Process second = StartSleep("jxkilltestend");
         new kill().KillProcess("JXKILLTESTEND");
         Assert.True(second.WaitForExit(5000));
+        File.Delete(Path.Combine(Path.GetTempPath(), "jxkilltestsafe"));
+        File.Delete(Path.Combine(Path.GetTempPath(), "jxkilltestend"));
     }
 
     [Fact]

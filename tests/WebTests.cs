@@ -80,11 +80,10 @@ http {{
 
     public void Dispose()
     {
-        foreach (Process p in new[] { nginx, fastcgi })
-        {
-            p.Kill();
-            p.WaitForExit();
-        }
+        Process.Start("/usr/sbin/nginx", $"-c {Dir}/nginx.conf -p {Dir} -s stop").WaitForExit();
+        nginx.WaitForExit();
+        fastcgi.Kill();
+        fastcgi.WaitForExit();
         Directory.Delete(Dir, true);
     }
 }
