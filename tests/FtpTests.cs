@@ -13,15 +13,11 @@ using Xunit;
 public class FtpServer : IDisposable
 {
     public readonly string Root = Path.Combine(Path.GetTempPath(), "jxftp-" + Guid.NewGuid().ToString("N"));
-    public readonly int Port;
+    public readonly int Port = WebHost.FreePort();
     readonly Process vsftpd;
 
     public FtpServer()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        Port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
         Directory.CreateDirectory(Path.Combine(Root, "pub"));
         Directory.CreateDirectory(Root + "-empty");
         Process.Start("chown", "ftp " + Path.Combine(Root, "pub")).WaitForExit();

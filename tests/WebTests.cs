@@ -18,7 +18,7 @@ public class WebHost : IDisposable
     public readonly int Port = FreePort();
     readonly Process nginx, fastcgi;
 
-    static int FreePort()
+    public static int FreePort()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
