@@ -825,6 +825,7 @@ namespace JxCommonClass.ftp
             f.Flags = this.RemovePart(ref processstr, ' ', 0);
             // A leading 'd' in the permission column marks a directory.
             f.IsDirectory = f.Flags.Length > 0 && f.Flags[0] == 'd';
+            // The link count is passed over.
             f.Owner = this.RemovePart(ref processstr, ' ', 1);
             f.Group = this.RemovePart(ref processstr, ' ', 0);
             f.Size = Convert.ToInt32(this.RemovePart(ref processstr, ' ', 0));
