@@ -21,12 +21,12 @@ public class CipherTests
     }
 
     [Fact]
-    public void Md5AesOutputDecryptsWithItsFiveDigitKeyThroughAesEncryption()
+    public void Md5AesOutputDecryptsWithItsRandomKeyThroughAesEncryption()
     {
         Md5Aes md5aes = new Md5Aes();
         string encrypted = md5aes.md5_aes("明文 text");
         Assert.NotEqual("明文 text", encrypted);
-        Assert.Matches("^[0-9]{5}$", md5aes.keys);
+        Assert.Matches("^[0-9]{39}$", md5aes.keys);
         byte[] plain = new AESEncryption().AESDecrypt(Convert.FromBase64String(encrypted), md5aes.keys);
         Assert.Equal("明文 text", Encoding.UTF8.GetString(plain));
     }

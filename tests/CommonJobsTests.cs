@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -29,6 +30,8 @@ public class CommonJobsTests
         Assert.NotEqual("你好 DES", wrong);
         Assert.Equal("CE-14-73-CF-80-C6-B3-FD-A8-E3-DF-C0-06-AD-C3-15", DesClass.GetMd5Str("abc"));
         Assert.Equal(8, new DesClass().GenerateKey().Length);
+        string keys = string.Concat(new string[20].Select(k => new DesClass().GenerateKey()));
+        Assert.True(keys.Count(c => c == '?') < 20, keys);
     }
 
     [Fact]
@@ -83,7 +86,7 @@ public class CommonJobsTests
     public void KillEndsTheNamedProcess()
     {
         Process first = StartSleep("jxkilltestsafe");
-        new kill().KillProcesssafe("jxkilltestsafe");
+        new kill().killexe("jxkilltestsafe.exe");
         Assert.True(first.WaitForExit(5000));
         Process second = StartSleep("jxkilltestend");
         new kill().KillProcess("JXKILLTESTEND");

@@ -44,6 +44,7 @@ public class KeyFileTests
         xml.SetNodeValue("port/@value", "8021");
         Assert.True(xml.addNode("port", "note"));
         Assert.False(xml.addNode("missing", "note"));
+        Assert.ThrowsAny<Exception>(() => xml.SetNodeValue("port/note/@value", "1"));
         var saved = new TimeControlClass.XmlFiles(file);
         Assert.Equal("2121", saved.GetNodeValue("port"));
         Assert.Equal("8021", saved.GetNodeValue("port/@value"));
@@ -52,16 +53,18 @@ public class KeyFileTests
     }
 
     [Fact]
-    public void JxSavKeyAppendsKeysThatLoadKeyReadsBack()
+    public void JxSavKeyWritesKeysThatLoadKeyReadsBack()
     {
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
         var sav = new JxCommonClass.SavKey { keys = "keys", xmlname = file };
         sav.savekey("user", "admin", false);
         sav.savekey("user", "root", false);
         sav.savekey("pwd", "12345678", true);
+        sav.savekey("name", "admin", true);
         var doc = new XmlDocument();
         doc.Load(file);
         Assert.Equal(3, doc.DocumentElement.ChildNodes.Count);
+        Assert.NotEqual("admin", doc.SelectSingleNode("keys/name").InnerText);
         string stored = doc.SelectSingleNode("keys/pwd").InnerText;
         Assert.NotEqual("12345678", stored);
         Assert.Equal(16, Convert.FromBase64String(stored).Length);

@@ -14,6 +14,7 @@ public class MyControlTests
         DateTime d1 = d2.AddDays(1).AddHours(3).AddMinutes(4).AddSeconds(5);
         Assert.Equal(new[] { 1, 3, 4, 5, 1 }, new[] { MyControl.DateDiff(d1, d2, "y"), MyControl.DateDiff(d1, d2, "d"), MyControl.DateDiff(d1, d2, "n"), MyControl.DateDiff(d1, d2, "s"), MyControl.DateDiff(d1, d2, "x") });
         Assert.True(MyControl.isDateTime(DateTime.Now.ToString("yyyy-MM-dd")));
+        Assert.True(MyControl.isDateTime(DateTime.Now.AddMonths(-1).ToString("yyyy-MM-dd")));
         Assert.False(MyControl.isDateTime("20xx-01-01"));
         Assert.Equal("O''Neil", MyControl.FormatString(" O'Neil "));
         Assert.Equal("0007", MyControl.PadRight("7", '0', 4));

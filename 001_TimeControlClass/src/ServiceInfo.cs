@@ -11,7 +11,7 @@ namespace TimeControlClass
         {
             try
             {
-                System.ServiceProcess.ServiceController service = new ServiceController(serviceName);
+                using System.ServiceProcess.ServiceController service = new ServiceController(serviceName);
                 if (service == null)
                 {
                     return false;
@@ -37,7 +37,7 @@ namespace TimeControlClass
         {
             try
             {
-                System.ServiceProcess.ServiceController service = new ServiceController(ServiceName);
+                using System.ServiceProcess.ServiceController service = new ServiceController(ServiceName);
                 if (service == null)
                 {
                     return "Unknown";
@@ -62,7 +62,7 @@ namespace TimeControlClass
         {
             // There is no catch here, so an unknown service name throws InvalidOperationException
             // to the caller.
-            ServiceController service = new ServiceController(serviceName);
+            using ServiceController service = new ServiceController(serviceName);
             return service.CanPauseAndContinue;
         }
 

@@ -10,6 +10,9 @@ namespace TimeControlClass
         //获得当前进程的句柄
         [DllImport("kernel32.dll", EntryPoint = "GetCurrentProcess", ExactSpelling = true)]
         internal static extern IntPtr GetCurrentProcess();
+        //关闭令牌句柄
+        [DllImport("kernel32.dll", EntryPoint = "CloseHandle", ExactSpelling = true, SetLastError = true)]
+        internal static extern bool CloseHandle(IntPtr p0);
         //打开进程的访问令牌
         [DllImport("advapi32.dll", EntryPoint = "OpenProcessToken", ExactSpelling = true, SetLastError = true)]
         internal static extern bool OpenProcessToken(IntPtr p0, int p1, ref IntPtr p2);
@@ -74,6 +77,7 @@ namespace TimeControlClass
             AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
             // The second argument is the shutdown reason code, passed as 0.
             ExitWindowsEx(flg, 0);
+            CloseHandle(htok);
         }
 
 

@@ -72,14 +72,14 @@ namespace TimeControlClass
                     else
                     {
                         // If the node has no value attribute, the indexer gives null and the
-                        // exception is swallowed, so that node is neither changed nor saved.
+                        // exception reaches the caller, so that node is neither changed nor saved.
                         if (xPath.EndsWith("/@value")) { oNode.Attributes["value"].Value = Value; }
                     }
                     // The whole file is written once for each matched node.
                     oNode.OwnerDocument.Save(XmlFileName);
 
                 }
-                catch { }
+                catch { throw; }
             }
 
 

@@ -68,8 +68,7 @@ namespace TimeControlClass
             {
                 try
                 {
-                    // Any exception from opening or writing the file is swallowed, so the caller
-                    // gets no sign that a write failed.
+                    // Any exception from opening or writing the file reaches the caller.
                     XmlFiles jxxml = new XmlFiles(localXmlFilePath);
                     if (nodeName.ToLower().Equals("root") != true)
                     {
@@ -80,9 +79,9 @@ namespace TimeControlClass
                         jxxml.writeKeyValue("root", keyName, keyValue);
                     }
                 }
-                catch (Exception) { }
+                catch (Exception) { throw; }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
 
         }
 

@@ -107,7 +107,8 @@ namespace JxCommonClass
 		{
 			DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
 			dESCryptoServiceProvider.GenerateKey();
-			return ASCIIEncoding.ASCII.GetString(dESCryptoServiceProvider.Key);
+			// EncryptString 用密匙的 UTF-8 字节, 所以每个字节只留低7位, 成为一个 ASCII 字符
+			return ASCIIEncoding.ASCII.GetString(dESCryptoServiceProvider.Key.Select(b => (byte)(b & 0x7F)).ToArray());
 		}
 	}
 }

@@ -161,6 +161,8 @@ namespace JxCommonClass
 								_Response.Flush();
 								num7++;
 							}
+							// 每一轮送出 _speed 字节后等一秒
+							System.Threading.Thread.Sleep(1000);
 							num4--;
 						}
 					}

@@ -16,7 +16,7 @@ namespace JxCommonClass
         /// </summary>
         public void killexe(string exe)
         {
-            KillProcesssafe(exe);
+            KillProcesssafe(System.IO.Path.GetFileNameWithoutExtension(exe));
         }
 
         //--------关闭应用程序

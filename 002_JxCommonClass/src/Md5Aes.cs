@@ -17,7 +17,7 @@ namespace JxCommonClass
             Thread.Sleep(1);
             string sjz = "1234567890";
 
-            int cd = 5;
+            int cd = 39;
 
             string KeyStr;
 
@@ -26,7 +26,7 @@ namespace JxCommonClass
             KeyStr = "";
             RandomNumberGenerator rad = new RNGCryptoServiceProvider();
             byte[] b = new byte[1];
-            // The key is cd (5) decimal digits.
+            // The key is cd (39) decimal digits, enough for the 128-bit AES key StringCipher makes of it.
             for (int i = 1; i <= cd; i++)
             {
                 do

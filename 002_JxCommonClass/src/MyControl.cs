@@ -161,27 +161,27 @@ namespace JxCommonClass
                 if (year > DateTime.Now.Year || year < DateTime.Now.AddYears(-10).Year) return false;
 
 
-                //如果月份小于当前月份或大于12个月后的月份，则返回false
-                if (month < DateTime.Now.Month || month > DateTime.Now.AddMonths(12).Month) return false;
+                //如果月份小于1或大于12，则返回false
+                if (month < 1 || month > 12) return false;
 
                 //判断日期
                 switch (month)
                 {
                     case 1:case 3: case 5: case 7: case 8: case 10: case 12:
-                        if (day < 0 || day > 31) return false;
+                        if (day < 1 || day > 31) return false;
                         break;
                     case 4: case 6: case 9:  case 11: case 13:
-                        if (day < 0 || day > 30) return false;
+                        if (day < 1 || day > 30) return false;
                         break;
                     case 2:
                         //先判断是否为闰年 如果是，则2月份的闰月为29日，否则就为28日
                         if (year % 4 == 0)
                         {
-                            if (day < 0 || day > 29) return false;
+                            if (day < 1 || day > 29) return false;
                         }
                         else
                         {
-                            if (day < 0 || day > 28) return false;
+                            if (day < 1 || day > 28) return false;
                         }
                         break;
                     default:

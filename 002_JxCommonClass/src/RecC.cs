@@ -17,6 +17,7 @@ namespace JxCommonClass
                RegistryKey key = reg.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run", true);//Run─>注册表使每次启动
                // An existing value with the same keyName is overwritten.
                key.SetValue(keyName, filePath); //value直接写完整的路径(含exe后缀名)
+               key.Close();
                return true;
            }
            catch 
@@ -33,6 +34,7 @@ namespace JxCommonClass
            RegistryKey HKLM = Registry.LocalMachine;
            RegistryKey Software = HKLM.OpenSubKey("SOFTWARE");
            subkeyNames = Software.GetSubKeyNames();
+           Software.Close();
            foreach (string keyName in subkeyNames)
            {
                // Case-insensitive match against direct subkeys of HKLM\SOFTWARE only, not against

@@ -27,7 +27,7 @@ public class SC
     {
         // Constructing the controller does not check the name. Reading Status throws
         // InvalidOperationException when no such service exists.
-        ServiceController control = new ServiceController(ServiceName);
+        using ServiceController control = new ServiceController(ServiceName);
         string status = "";
         switch (control.Status)
         {

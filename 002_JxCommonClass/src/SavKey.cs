@@ -13,7 +13,7 @@ using System.Xml;
 public class SavKey
 {
     /// <summary>
-    /// 保存给定的key值。SFMW = true表示加密
+    /// 保存给定的key值。SFMW = true表示加密；DES 的密钥取 value 的前8个字符，不足8个时以空格补足
     /// </summary>
     /// <param name="key"></param>
     /// <param name="value"></param>
@@ -26,7 +26,7 @@ public class SavKey
         if (SFMW)
         {
             des = new DESCryptoServiceProvider();
-            byte[] b1 = Encoding.ASCII.GetBytes(value);
+            byte[] b1 = Encoding.ASCII.GetBytes(value.PadRight(8).Substring(0, 8));
             MemoryStream v_stream = new MemoryStream();
             CryptoStream cstream = new CryptoStream(v_stream, des.CreateEncryptor(b1, b1), CryptoStreamMode.Write);
             StreamWriter sw = new StreamWriter(cstream);
@@ -47,7 +47,7 @@ public class SavKey
             //如果有文件，则打开文件
             XmlDoc.Load(this.xmlname);
             //获得
-            XmlNodeList tmpodelist = XmlDoc.SelectNodes("*[@name='" + this.keys + "']");
+            XmlNodeList tmpodelist = XmlDoc.SelectNodes(this.keys + "/" + key);
 
             for (int i = 0; i < tmpodelist.Count; i++)
             {
@@ -73,12 +73,13 @@ public class SavKey
         }
 
 
-        // A new element for key is appended on every call, even when the file already existed.
-        // Repeated saves therefore add further elements with the same name.
+        // A new element for key is appended only when the root holds none yet; an existing one
+        // was updated above.
         XmlNode xmlnode = XmlDoc.SelectSingleNode(this.keys);
         XmlElement xmlelement = XmlDoc.CreateElement(key);
         xmlelement.InnerText = value;
-        xmlnode.AppendChild(xmlelement);
+        if (xmlnode.SelectSingleNode(key) == null)
+            xmlnode.AppendChild(xmlelement);
         XmlDoc.Save(this.xmlname);
 
     }

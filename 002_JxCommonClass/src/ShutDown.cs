@@ -73,6 +73,9 @@ public class ShutDown
     [DllImport("kernel32.dll", ExactSpelling = true)]
     internal static extern IntPtr GetCurrentProcess();
 
+    [DllImport("kernel32.dll", ExactSpelling = true, SetLastError = true)]
+    internal static extern bool CloseHandle(IntPtr h);
+
     [DllImport("advapi32.dll", ExactSpelling = true, SetLastError = true)]
     internal static extern bool OpenProcessToken(IntPtr h, int acc, ref IntPtr phtok);
 
@@ -108,6 +111,7 @@ public class ShutDown
         ok = AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
         // The second argument is the shutdown reason code, here 0.
         ok = ExitWindowsEx(flg, 0);
+        CloseHandle(htok);
 
     }
 }

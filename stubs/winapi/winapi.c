@@ -45,6 +45,12 @@ void *GetCurrentProcess(void)
     return (void *)(intptr_t)-1;
 }
 
+int CloseHandle(void *handle)
+{
+    log_call("CloseHandle %ld", (long)(intptr_t)handle);
+    return 1;
+}
+
 /* advapi32 */
 int OpenProcessToken(void *process, int32_t access, void **token)
 {

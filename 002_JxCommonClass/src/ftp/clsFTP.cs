@@ -705,6 +705,7 @@ namespace JxCommonClass.ftp
             // ListDirectories turn both into an empty array.
             if (lines.Count == 0)
             {
+                response.Close();
                 return null;
             }
             // The lines are joined with '\n' so that ParseFileList can split them again. Blank
