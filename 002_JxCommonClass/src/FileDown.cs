@@ -161,8 +161,11 @@ namespace JxCommonClass
 								_Response.Flush();
 								num7++;
 							}
-							// 每一轮送出 _speed 字节后等一秒
-							System.Threading.Thread.Sleep(1000);
+							// 每一轮送出 _speed 字节后等一秒; 读到文件尾 (num4 = 0) 时不再等
+							if (num4 > 0)
+							{
+								System.Threading.Thread.Sleep(1000);
+							}
 							num4--;
 						}
 					}

@@ -34,8 +34,8 @@ namespace JxCommonClass
         {
                 // Reads back what SavKey.savekey stored for key in xmlname: the last such element,
                 // as files saved before savekey updated an existing one may hold several, or ""
-                // when the file or the key is missing. SavKey keys its DES with the value itself, so with SFMW the stored
-                // Base64 cannot be decrypted and is returned as stored.
+                // when the file or the key is missing. SavKey keys its DES with the value itself,
+                // so with SFMW the stored Base64 cannot be decrypted and is returned as stored.
                 _keys = "";
                 if (File.Exists(_xmlname))
                 {
