@@ -12,17 +12,17 @@ namespace TimeControlClass
         internal static extern IntPtr GetCurrentProcess();
         //关闭令牌句柄
         [DllImport("kernel32.dll", EntryPoint = "CloseHandle", ExactSpelling = true, SetLastError = true)]
-        internal static extern bool CloseHandle(IntPtr p0);
+        internal static extern bool CloseHandle(IntPtr h);
         //打开进程的访问令牌
         [DllImport("advapi32.dll", EntryPoint = "OpenProcessToken", ExactSpelling = true, SetLastError = true)]
-        internal static extern bool OpenProcessToken(IntPtr p0, int p1, ref IntPtr p2);
-        internal const int TokenAdjustPrivileges = 2;//0x2
+        internal static extern bool OpenProcessToken(IntPtr h, int acc, ref IntPtr phtok);
+        internal const int TokenAdjustPrivileges = 32;//0x20
         internal const int TokenQuery = 8;//0x8 
-        internal const int PrivilegeEnabled = 32;//0x20
+        internal const int PrivilegeEnabled = 2;//0x2
         //获取关机权限的常量
         internal const string ShutdownPrivilegeName = "SeShutdownPrivilege";
         [DllImport("advapi32.dll", EntryPoint = "LookupPrivilegeValue", SetLastError = true)]
-        internal static extern bool LookupPrivilegeValue(string p0, string p1, ref long p2);
+        internal static extern bool LookupPrivilegeValue(string host, string name, ref long pluid);
         //定义用于获取权限信息的结构体
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
         internal struct TokenPrivileges
@@ -38,7 +38,7 @@ namespace TimeControlClass
 
         //调整访问令牌的权限
         [DllImport("advapi32.dll", EntryPoint = "AdjustTokenPrivileges", ExactSpelling = true, SetLastError = true)]
-        internal static extern bool AdjustTokenPrivileges(IntPtr p0, bool p1, ref TokenPrivileges p2, int p3, IntPtr p4, IntPtr p5);
+        internal static extern bool AdjustTokenPrivileges(IntPtr htok, bool disall, ref TokenPrivileges newst, int len, IntPtr prev, IntPtr rele);
 
         //注销的常量  
         internal const int ExitLogoff = 0x0;
@@ -55,7 +55,7 @@ namespace TimeControlClass
 
         //调用ExitWindowsEx
         [DllImport("user32.dll", EntryPoint = "ExitWindowsEx", ExactSpelling = true, SetLastError = true)]
-        internal static extern bool ExitWindowsEx(int p0, int p1);
+        internal static extern bool ExitWindowsEx(int flg, int rea);
 
         /// <summary>
         /// flg takes the Exit constants combined. ExitShutdown | ExitForce = 0x5 shuts down without
@@ -67,10 +67,10 @@ namespace TimeControlClass
             // A pseudo-handle to the current process. It does not need closing.
             IntPtr hproc = GetCurrentProcess();
             IntPtr htok = IntPtr.Zero;
-            OpenProcessToken(hproc, PrivilegeEnabled | TokenQuery, ref htok);
+            OpenProcessToken(hproc, TokenAdjustPrivileges | TokenQuery, ref htok);
             tp.PrivilegeCount = 1;
             tp.Luid = 0;
-            tp.Attributes = TokenAdjustPrivileges;
+            tp.Attributes = PrivilegeEnabled;
             // The privilege's LUID has to be looked up at run time. A null system name means the
             // local machine.
             LookupPrivilegeValue(null, ShutdownPrivilegeName, ref tp.Luid);
