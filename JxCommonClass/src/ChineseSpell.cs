@@ -1,5 +1,4 @@
 using System.Text;
-using System.Runtime.CompilerServices;
 
 namespace JxCommonClass
 {
@@ -10,7 +9,6 @@ namespace JxCommonClass
 		/// </summary>
 		/// <param name="strText">要转换为拼音首字母的汉字</param>
 		/// <returns>拼音首字母</returns>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetChineseSpell(string strText)
 		{
 			int length = strText.Length;
@@ -27,7 +25,6 @@ namespace JxCommonClass
 		/// <summary>
 		/// 提取一个汉字的拼音首字母,如果不是汉字,原样返回
 		/// </summary>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static string GetCharSpell(string cnChar)
 		{
 			byte[] bytes = Encoding.Default.GetBytes(cnChar);

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
-using System.Runtime.CompilerServices;
 
 namespace JxCommonClass
 {
@@ -11,7 +10,6 @@ namespace JxCommonClass
 	{
 		/// 获取MD5加密字符串
 		/// <param name="str">要加密的字符串</param>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string GetMd5Str(string str)
 		{
 			MD5 mD5 = MD5.Create();
@@ -24,7 +22,6 @@ namespace JxCommonClass
 		/// <param name="str">明文</param>
 		/// <param name="key">密匙</param>
 		/// <returns>暗文</returns>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string Encode(string str, string key)
 		{
 			return new DesClass().EncryptString(str, key);
@@ -34,7 +31,6 @@ namespace JxCommonClass
 		/// <param name="pToDecrypt">暗文</param>
 		/// <param name="sKey">密匙</param>
 		/// <returns>明文</returns>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string Decrypt(string pToDecrypt, string sKey)
 		{
 			return new DesClass().DecryptString(pToDecrypt, sKey);
@@ -43,7 +39,6 @@ namespace JxCommonClass
 		/// 解密
 		/// <param name="sInputString">要解密的字符串</param>
 		/// <param name="sKey">解密密匙,需要同加密方相同</param>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string DecryptString(string sInputString, string sKey)
 		{
 			DESCryptoServiceProvider DESCryptoServiceProvider2 = new DESCryptoServiceProvider();
@@ -80,7 +75,6 @@ namespace JxCommonClass
 		/// 加密
 		/// <param name="sInputString">要加密的字符串</param>
 		/// <param name="sKey">加密密匙,需要同解密方相同</param>
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string EncryptString(string sInputString, string sKey)
 		{
 			DESCryptoServiceProvider DESCryptoServiceProvider2 = new DESCryptoServiceProvider();
@@ -102,7 +96,6 @@ namespace JxCommonClass
 		}
 
 		/// 生成Key
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GenerateKey()
 		{
 			DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();

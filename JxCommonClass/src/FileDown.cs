@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
@@ -10,7 +9,6 @@ namespace JxCommonClass
 	public class FileDown
 	{
 		/// /router/Router_PET/temp/123.mp4 输出形式:mp4
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string FileNameExtension(string FileName)
 		{
 			string result = null;
@@ -25,7 +23,6 @@ namespace JxCommonClass
 			return result;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static string MapPathFile(string FileName)
 		{
 			string root = null;
@@ -59,7 +56,6 @@ namespace JxCommonClass
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DownLoadold(string FileName)
 		{
 			string text = FileDown.MapPathFile(FileName);
@@ -88,13 +84,11 @@ namespace JxCommonClass
 			HttpContext.Current.Response.End();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void DownLoad(string FileName)
 		{
 			FileDown.ResponseFile(HttpContext.Current.Request, HttpContext.Current.Response, HttpContext.Current.Server.UrlEncode(FileName), FileDown.MapPathFile(FileName), 102400L);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static bool ResponseFile(HttpRequest _Request, HttpResponse _Response, string _fileName, string _fullPath, long _speed)
 		{
 			Stream stream = null;

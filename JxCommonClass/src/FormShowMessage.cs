@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using System.Runtime.CompilerServices;
 
 namespace JxCommonClass
 {
@@ -14,7 +13,6 @@ namespace JxCommonClass
 
 		private Label label1;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public FormShowMessage(string _me)
 		{
 			this.messageType = _me;
@@ -51,14 +49,12 @@ namespace JxCommonClass
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void button1_Click(object sender, EventArgs e)
 		{
 			base.Close();
 			this.Dispose();
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && this.components != null)
@@ -68,7 +64,6 @@ namespace JxCommonClass
 			base.Dispose(disposing);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitializeComponent()
 		{
 			this.label1 = new Label();

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.CompilerServices;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Windows.Forms;
 namespace JxCommonClass
@@ -11,7 +10,6 @@ namespace JxCommonClass
     /// </summary>
     public class ZipDir
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ZipFileDictory(string FolderToZip, ZipOutputStream s, string ParentFolderName)
         {
             s.SetLevel(6); // 压缩质量和压缩速度的平衡点
@@ -51,7 +49,6 @@ namespace JxCommonClass
         }
         //递归遍历目录
         ////FolderToZip=@"d:\\a\\" , ZipedFile=@"d:\\temp.zip"
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ZipFileDictory(string FolderToZip, string ZipedFile, string Password)
         {
             ZipOutputStream s = new ZipOutputStream(File.Create(ZipedFile));
@@ -84,7 +81,6 @@ namespace JxCommonClass
         /// <param name="FileToZip">要压缩的文件全名</param>  
         /// <param name="ZipedFile">压缩后的文件名</param>  
         /// <param name="Password">密码</param>  
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool ZipFile(string FileToZip, string ZipedFile, string Password)
         {
             ZipEntry zipEntry;
@@ -112,7 +108,6 @@ namespace JxCommonClass
             }
             return true;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Zip(string FileToZip, string ZipedFile, string Password)
         {
             if (ZipFile(FileToZip, ZipedFile, Password))
@@ -131,7 +126,6 @@ namespace JxCommonClass
         /// <param name="FileToUpZip">待解压的文件</param>  
         /// <param name="ZipedFolder">指定解压目标目录</param>  
         /// <param name="Password">密码</param>  
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void UnZip(string FileToUpZip, string ZipedFolder, string Password)
         {
             ZipEntry theEntry;
@@ -192,7 +186,6 @@ namespace JxCommonClass
             }
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ZipDir()
         {
         }
