@@ -11,13 +11,10 @@ namespace JxCommonClass
 		/// <returns>拼音首字母</returns>
 		public static string GetChineseSpell(string strText)
 		{
-			int length = strText.Length;
 			StringBuilder stringBuilder = new StringBuilder();
-			int num = length - 1;
-			for (int num2 = 0; num2 <= num; num2++)
+			for (int i = 0; i < strText.Length; i++)
 			{
-				string chineseSpell = ChineseSpell.GetCharSpell(strText.Substring(num2, 1));
-				stringBuilder.Append(chineseSpell);
+				stringBuilder.Append(ChineseSpell.GetCharSpell(strText.Substring(i, 1)));
 			}
 			return stringBuilder.ToString();
 		}
@@ -30,96 +27,96 @@ namespace JxCommonClass
 			byte[] bytes = Encoding.Default.GetBytes(cnChar);
 			if (bytes.Length > 1)
 			{
-				int num = bytes[0] * 256 + bytes[1];
-				if (num >= 45217 && num <= 45252)
+				int code = bytes[0] * 256 + bytes[1];
+				if (code >= 45217 && code <= 45252)
 				{
 					return "A";
 				}
-				if (num >= 45253 && num <= 45760)
+				if (code >= 45253 && code <= 45760)
 				{
 					return "B";
 				}
-				if (num >= 45761 && num <= 46317)
+				if (code >= 45761 && code <= 46317)
 				{
 					return "C";
 				}
-				if (num >= 46318 && num <= 46825)
+				if (code >= 46318 && code <= 46825)
 				{
 					return "D";
 				}
-				if (num >= 46826 && num <= 47009)
+				if (code >= 46826 && code <= 47009)
 				{
 					return "E";
 				}
-				if (num >= 47010 && num <= 47296)
+				if (code >= 47010 && code <= 47296)
 				{
 					return "F";
 				}
-				if (num >= 47297 && num <= 47613)
+				if (code >= 47297 && code <= 47613)
 				{
 					return "G";
 				}
-				if (num >= 47614 && num <= 48118)
+				if (code >= 47614 && code <= 48118)
 				{
 					return "H";
 				}
-				if (num >= 48119 && num <= 49061)
+				if (code >= 48119 && code <= 49061)
 				{
 					return "J";
 				}
-				if (num >= 49062 && num <= 49323)
+				if (code >= 49062 && code <= 49323)
 				{
 					return "K";
 				}
-				if (num >= 49324 && num <= 49895)
+				if (code >= 49324 && code <= 49895)
 				{
 					return "L";
 				}
-				if (num >= 49896 && num <= 50370)
+				if (code >= 49896 && code <= 50370)
 				{
 					return "M";
 				}
-				if (num >= 50371 && num <= 50613)
+				if (code >= 50371 && code <= 50613)
 				{
 					return "N";
 				}
-				if (num >= 50614 && num <= 50621)
+				if (code >= 50614 && code <= 50621)
 				{
 					return "O";
 				}
-				if (num >= 50622 && num <= 50905)
+				if (code >= 50622 && code <= 50905)
 				{
 					return "P";
 				}
-				if (num >= 50906 && num <= 51386)
+				if (code >= 50906 && code <= 51386)
 				{
 					return "Q";
 				}
-				if (num >= 51387 && num <= 51445)
+				if (code >= 51387 && code <= 51445)
 				{
 					return "R";
 				}
-				if (num >= 51446 && num <= 52217)
+				if (code >= 51446 && code <= 52217)
 				{
 					return "S";
 				}
-				if (num >= 52218 && num <= 52697)
+				if (code >= 52218 && code <= 52697)
 				{
 					return "T";
 				}
-				if (num >= 52698 && num <= 52979)
+				if (code >= 52698 && code <= 52979)
 				{
 					return "W";
 				}
-				if (num >= 52980 && num <= 53640)
+				if (code >= 52980 && code <= 53640)
 				{
 					return "X";
 				}
-				if (num >= 53689 && num <= 54480)
+				if (code >= 53689 && code <= 54480)
 				{
 					return "Y";
 				}
-				if (num >= 54481 && num <= 62289)
+				if (code >= 54481 && code <= 62289)
 				{
 					return "Z";
 				}
