@@ -12,10 +12,10 @@ namespace JxCommonClass
 		/// <param name="str">要加密的字符串</param>
 		public static string GetMd5Str(string str)
 		{
-			MD5 mD5 = MD5.Create();
+			MD5 md5 = MD5.Create();
 			byte[] bytes = Encoding.Unicode.GetBytes(str);
-			byte[] value = mD5.ComputeHash(bytes);
-			return BitConverter.ToString(value);
+			byte[] hash = md5.ComputeHash(bytes);
+			return BitConverter.ToString(hash);
 		}
 
 		/// 编码
@@ -41,33 +41,24 @@ namespace JxCommonClass
 		/// <param name="sKey">解密密匙,需要同加密方相同</param>
 		public string DecryptString(string sInputString, string sKey)
 		{
-			DESCryptoServiceProvider DESCryptoServiceProvider2 = new DESCryptoServiceProvider();
-			byte[] array = new byte[sInputString.Length / 2 - 1 + 1];
-			int num = 0;
+			DESCryptoServiceProvider des = new DESCryptoServiceProvider();
+			byte[] inputBytes = new byte[sInputString.Length / 2];
+			int i = 0;
 			checked
 			{
-				int num2 = sInputString.Length / 2 - 1;
-				int num3 = num;
-				while (true)
+				int last = sInputString.Length / 2 - 1;
+				while (i <= last)
 				{
-					int num4 = num3;
-					int num5 = num2;
-					if (num4 > num5)
-					{
-						break;
-					}
-					int fromBase = Convert.ToInt32(sInputString.Substring(num * 2, 2), 16);
-					array[num] = (byte)fromBase;
-					num++;
-					num3++;
+					inputBytes[i] = (byte)Convert.ToInt32(sInputString.Substring(i * 2, 2), 16);
+					i++;
 				}
-				byte[] bytes = Encoding.UTF8.GetBytes(sKey);
-				DESCryptoServiceProvider2.IV = bytes;
-				DESCryptoServiceProvider2.Key = bytes;
+				byte[] keyBytes = Encoding.UTF8.GetBytes(sKey);
+				des.IV = keyBytes;
+				des.Key = keyBytes;
 				MemoryStream memoryStream = new MemoryStream();
-				CryptoStream innerStream = new CryptoStream(memoryStream, DESCryptoServiceProvider2.CreateDecryptor(), CryptoStreamMode.Write);
-				innerStream.Write(array, 0, array.Length);
-				innerStream.FlushFinalBlock();
+				CryptoStream cryptoStream = new CryptoStream(memoryStream, des.CreateDecryptor(), CryptoStreamMode.Write);
+				cryptoStream.Write(inputBytes, 0, inputBytes.Length);
+				cryptoStream.FlushFinalBlock();
 				return Encoding.UTF8.GetString(memoryStream.ToArray());
 			}
 		}
@@ -77,18 +68,17 @@ namespace JxCommonClass
 		/// <param name="sKey">加密密匙,需要同解密方相同</param>
 		public string EncryptString(string sInputString, string sKey)
 		{
-			DESCryptoServiceProvider DESCryptoServiceProvider2 = new DESCryptoServiceProvider();
+			DESCryptoServiceProvider des = new DESCryptoServiceProvider();
 			byte[] bytes = Encoding.UTF8.GetBytes(sInputString);
-			byte[] bytes2 = Encoding.UTF8.GetBytes(sKey);
-			DESCryptoServiceProvider2.IV = bytes2;
-			DESCryptoServiceProvider2.Key = bytes2;
+			byte[] keyBytes = Encoding.UTF8.GetBytes(sKey);
+			des.IV = keyBytes;
+			des.Key = keyBytes;
 			MemoryStream memoryStream = new MemoryStream();
-			CryptoStream cryptoStream = new CryptoStream(memoryStream, DESCryptoServiceProvider2.CreateEncryptor(), CryptoStreamMode.Write);
+			CryptoStream cryptoStream = new CryptoStream(memoryStream, des.CreateEncryptor(), CryptoStreamMode.Write);
 			cryptoStream.Write(bytes, 0, bytes.Length);
 			cryptoStream.FlushFinalBlock();
 			string result = "";
-			byte[] array = memoryStream.ToArray();
-			foreach (byte b in array)
+			foreach (byte b in memoryStream.ToArray())
 			{
 				result += b.ToString("X2");
 			}
