@@ -14,8 +14,8 @@ namespace JxCommonClass
 			string result = null;
 			try
 			{
-				int num = FileName.LastIndexOf(".");
-				result = FileName.Substring(num + 1).ToString().ToLower();
+				int index = FileName.LastIndexOf(".");
+				result = FileName.Substring(index + 1).ToLower();
 			}
 			catch (Exception)
 			{
@@ -98,69 +98,69 @@ namespace JxCommonClass
 				checked
 				{
 					stream = File.OpenRead(_fullPath);
-					long num = stream.Length;
+					long fileLength = stream.Length;
 					_Response.ContentType = "application/x-zip-compressed";
 					_Response.ContentEncoding = Encoding.GetEncoding("GB2312");
 					if (_Request.Headers["Range"] != null)
 					{
 						_Response.StatusCode = 206;
-						long num2 = long.Parse(Regex.Replace(_Request.Headers["Range"], "bytes=([0-9]*).*", "$1"));
-						stream.Seek(num2, SeekOrigin.Begin);
-						_Response.AddHeader("Content-Length", (num - num2).ToString());
+						long startBytes = long.Parse(Regex.Replace(_Request.Headers["Range"], "bytes=([0-9]*).*", "$1"));
+						stream.Seek(startBytes, SeekOrigin.Begin);
+						_Response.AddHeader("Content-Length", (fileLength - startBytes).ToString());
 						_Response.AddHeader("Content-Range", string.Concat(new string[]
 						{
 							"bytes ",
-							num2.ToString(),
+							startBytes.ToString(),
 							"-",
-							(num - 1L).ToString(),
+							(fileLength - 1L).ToString(),
 							"/",
-							num.ToString()
+							fileLength.ToString()
 						}));
 					}
 					else
 					{
 						_Response.AddHeader("Content-Disposition", "attachment; filename=" + _fileName);
-						_Response.AddHeader("Content-Length", num.ToString());
+						_Response.AddHeader("Content-Length", fileLength.ToString());
 					}
-					int num3 = 400;
-					int num4 = (int)Math.Ceiling((double)stream.Length / (double)num3);
-					byte[] buffer = new byte[num3];
+					int packSize = 400;
+					int packCount = (int)Math.Ceiling((double)stream.Length / packSize);
+					byte[] buffer = new byte[packSize];
 					if (_speed == 0L)
 					{
-						while (_Response.IsClientConnected && num4 > 0)
+						while (_Response.IsClientConnected && packCount > 0)
 						{
-							int num5 = stream.Read(buffer, 0, num3);
-							_Response.OutputStream.Write(buffer, 0, num5);
+							int bytesRead = stream.Read(buffer, 0, packSize);
+							_Response.OutputStream.Write(buffer, 0, bytesRead);
 							_Response.Flush();
-							num4--;
+							packCount--;
 						}
 					}
 					else
 					{
-						int num6 = 4;
-						num3 = unchecked((int)_speed) / num6;
-						buffer = new byte[num3];
-						while (_Response.IsClientConnected && num4 > 0)
+						int packsPerSecond = 4;
+						packSize = unchecked((int)_speed) / packsPerSecond;
+						buffer = new byte[packSize];
+						while (_Response.IsClientConnected && packCount > 0)
 						{
-							int num7 = 0;
-							while (num7 < num6 && _Response.IsClientConnected)
+							int i = 0;
+							while (i < packsPerSecond && _Response.IsClientConnected)
 							{
-								int num5 = stream.Read(buffer, 0, num3);
-								if (num5 <= 0)
+								int bytesRead = stream.Read(buffer, 0, packSize);
+								if (bytesRead <= 0)
 								{
-									num4 = 0;
+									packCount = 0;
 									break;
 								}
-								_Response.OutputStream.Write(buffer, 0, num5);
+								_Response.OutputStream.Write(buffer, 0, bytesRead);
 								_Response.Flush();
-								num7++;
+								i++;
 							}
-							// 每一轮送出 _speed 字节后等一秒; 读到文件尾 (num4 = 0) 时不再等
-							if (num4 > 0)
+							// 每一轮送出 _speed 字节后等一秒; 读到文件尾 (packCount = 0) 时不再等
+							if (packCount > 0)
 							{
 								System.Threading.Thread.Sleep(1000);
 							}
-							num4--;
+							packCount--;
 						}
 					}
 					result = true;
