@@ -40,7 +40,7 @@ namespace JxCommonClass
             keys = KeyStr;//AES 加密的密钥
 
             StringCipher sc = new StringCipher(keys);
-            return sc.Encrypt(str); ;//返回第一次加密
+            return sc.Encrypt(str);//返回第一次加密
         }
     }
 }

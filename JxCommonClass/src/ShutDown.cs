@@ -95,22 +95,21 @@ public class ShutDown
     /// <param name="flg"></param>
     public void DoExitWin(int flg)
     {
-        bool ok;
         TokPriv1Luid tp;
         IntPtr hproc = GetCurrentProcess();
         IntPtr htok = IntPtr.Zero;
         // AdjustTokenPrivileges needs only this access right when no previous state is asked for.
-        ok = OpenProcessToken(hproc, TOKEN_ADJUST_PRIVILEGES, ref htok);
+        OpenProcessToken(hproc, TOKEN_ADJUST_PRIVILEGES, ref htok);
         // Count is 1 because the struct holds exactly one privilege.
         tp.Count = 1;
         tp.Luid = 0;
         tp.Attr = SE_PRIVILEGE_ENABLED;
-        ok = LookupPrivilegeValue(null, SE_SHUTDOWN_NAME, ref tp.Luid);
+        LookupPrivilegeValue(null, SE_SHUTDOWN_NAME, ref tp.Luid);
         // A buffer length of 0 and a null previous-state pointer mean the old privilege state is
         // not returned.
-        ok = AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
+        AdjustTokenPrivileges(htok, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
         // The second argument is the shutdown reason code, here 0.
-        ok = ExitWindowsEx(flg, 0);
+        ExitWindowsEx(flg, 0);
         CloseHandle(htok);
 
     }

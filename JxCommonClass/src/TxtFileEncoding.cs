@@ -44,8 +44,7 @@ namespace JxCommonClass
                 //保存当前Seek位置  
                 long origPos = stream.Seek(0, SeekOrigin.Current);
                 stream.Seek(0, SeekOrigin.Begin);
-                int nByte = stream.ReadByte();
-                byte1 = Convert.ToByte(nByte);
+                byte1 = Convert.ToByte(stream.ReadByte());
                 byte2 = Convert.ToByte(stream.ReadByte());
                 // Bytes past the end stay 0, so short files are compared against 0.
                 if (stream.Length >= 3)

@@ -25,7 +25,7 @@ namespace JxCommonClass
                     // it.
                     entry.Size = fileStream.Length;
                     s.PutNextEntry(entry);
-                    int size = 2048;
+                    int size;
                     do
                     {
                         byte[] buffer = new byte[1024 * 3];

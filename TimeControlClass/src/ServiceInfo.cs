@@ -44,10 +44,9 @@ namespace TimeControlClass
                 }
                 else
                 {
-                    System.ServiceProcess.ServiceControllerStatus a = service.Status;
                     // Gives the enum name, such as "Running", "Stopped" or "StartPending".
                     // "Unknown" is not a member, so it only ever marks a failed lookup.
-                    return a.ToString();
+                    return service.Status.ToString();
                 }
             }
             catch (System.Exception)
