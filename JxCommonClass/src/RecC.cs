@@ -29,7 +29,7 @@ namespace JxCommonClass
        //检测指定项 -- name指程序项 如：steam.exe
        public bool IsRegeditExist(string name)
        {
-           bool _exit = false;
+           bool exist = false;
            string[] subkeyNames;
            RegistryKey HKLM = Registry.LocalMachine;
            RegistryKey Software = HKLM.OpenSubKey("SOFTWARE");
@@ -39,9 +39,9 @@ namespace JxCommonClass
            {
                // Case-insensitive match against direct subkeys of HKLM\SOFTWARE only, not against
                // Run entries.
-               if (keyName.ToLower() == name.ToLower()) _exit = true;
+               if (keyName.ToLower() == name.ToLower()) exist = true;
            }
-           return _exit;
+           return exist;
        }
        //删除
        public bool delRegKey(string name)

@@ -6,7 +6,7 @@ namespace JxCommonClass
     public class jxplaysound
     {
         [DllImport("winmm.dll", EntryPoint = "PlaySound")]
-        public static extern int PlaySound(String lpxzName, int hModul, int dwFlags);
+        public static extern int PlaySound(String lpszName, int hModule, int dwFlags);
         /// <summary>
         /// 播放声音
         /// </summary>

@@ -335,7 +335,7 @@ namespace JxCommonClass.ftp
         public byte[] DownloadFile(string RemoteFileName)
         {
             MemoryStream stream;
-            byte[] complieted;
+            byte[] data;
             try
             {
                 Uri uri = new Uri(RemoteFileName, UriKind.RelativeOrAbsolute);
@@ -359,7 +359,7 @@ namespace JxCommonClass.ftp
                 // ToArray still works on a closed MemoryStream, so the bytes are taken after
                 // Close.
                 stream.Close();
-                complieted = stream.ToArray();
+                data = stream.ToArray();
                 this.ftpWebResponse.Close();
             }
             catch (Exception exception)
@@ -369,9 +369,9 @@ namespace JxCommonClass.ftp
                     this.ftpWebResponse.Close();
                 }
                 this.strErr = exception.Message;
-                complieted = null;
+                data = null;
             }
-            return complieted;
+            return data;
         }
 
         /// <summary>
@@ -748,11 +748,11 @@ namespace JxCommonClass.ftp
 
         public FileStruct[] ListDirectories()
         {
-            List<FileStruct> drectorys = new List<FileStruct>();
+            List<FileStruct> directories = new List<FileStruct>();
             FileStruct[] listAll = this.ListFilesAndDirectories();
             if (listAll == null)
             {
-                return drectorys.ToArray();
+                return directories.ToArray();
             }
             int i = 0;
             while (i < listAll.Length)
@@ -760,11 +760,11 @@ namespace JxCommonClass.ftp
                 FileStruct file = listAll[i];
                 if (file.IsDirectory)
                 {
-                    drectorys.Add(file);
+                    directories.Add(file);
                 }
                 i++;
             }
-            return drectorys.ToArray();
+            return directories.ToArray();
         }
 
         /// <summary>
