@@ -92,7 +92,6 @@ namespace JxCommonClass
 		public static bool ResponseFile(HttpRequest _Request, HttpResponse _Response, string _fileName, string _fullPath, long _speed)
 		{
 			Stream stream = null;
-			bool result;
 			try
 			{
 				checked
@@ -163,14 +162,12 @@ namespace JxCommonClass
 							packCount--;
 						}
 					}
-					result = true;
-					return result;
+					return true;
 				}
 			}
 			catch (Exception)
 			{
-				result = false;
-				return result;
+				return false;
 			}
 			finally
 			{

@@ -13,9 +13,9 @@ namespace JxCommonClass
 
 		private Label label1;
 
-		public FormShowMessage(string _me)
+		public FormShowMessage(string messageType)
 		{
-			this.messageType = _me;
+			this.messageType = messageType;
 			this.InitializeComponent();
 			this.Text = "提示";
 			base.StartPosition = FormStartPosition.CenterParent;

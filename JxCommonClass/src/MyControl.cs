@@ -103,7 +103,7 @@ namespace JxCommonClass
         {
             // Uses the current culture to parse; an unparsable string throws, and null gives
             // "0001-01-01".
-            return strDate = Convert.ToDateTime(strDate).Date.ToString("yyyy-MM-dd");
+            return Convert.ToDateTime(strDate).Date.ToString("yyyy-MM-dd");
         }
 
 

@@ -37,7 +37,7 @@ public static class StringAdd
     public static string straddtel(string string1)
     {
         // For example, " 123 " becomes "-123-|".
-        return ((("-" + string1.Trim()) + "-") + "|");
+        return "-" + string1.Trim() + "-" + "|";
     }
 
     /// <summary>
